@@ -139,7 +139,7 @@ namespace GameCore.StatsSystem
 
         /// <summary>
         /// Builds "key=value" pairs joined by the first separator character, for example
-        /// "hp=50:mana=20", and logs the result.
+        /// "hp=50:mana=20", logs the result and stores it in PlayerPrefs under saveDataKey.
         /// </summary>
         public void SaveStats(string saveDataKey, string separator = ":")
         {
@@ -155,8 +155,14 @@ namespace GameCore.StatsSystem
             }
 
             Debug.Log(write);
+            PlayerPrefs.SetString(saveDataKey, write);
+            PlayerPrefs.Save();
         }
 
+        /// <summary>
+        /// Reads the pairs that SaveStats stored under saveDataKey and sets each value on the stat of
+        /// that key.
+        /// </summary>
         public void LoadStats(string saveDataKey, string separator = ":")
         {
             // Only the first separator character is used; an empty stored string gives a single
@@ -182,6 +188,7 @@ namespace GameCore.StatsSystem
             foreach (var a in savedStats)
             {
                 Debug.Log(string.Format("{0}={1}", a.Key, a.Value));
+                SetValue(a.Key, a.Value);
             }
 
         }
