@@ -28,10 +28,11 @@ static class Program
     {
         foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "Localization"), "*.txt"))
         {
-            var localization = new GameObject(Path.GetFileNameWithoutExtension(file)).AddComponent<Localization>();
-            localization.langCode = Enum.Parse<LangCode>(localization.name = localization.gameObject.name);
+            var lang = Path.GetFileNameWithoutExtension(file);
+            var localization = new GameObject(lang).AddComponent<Localization>();
+            localization.langCode = Enum.Parse<LangCode>(lang);
             localization.asset = new TextAsset(File.ReadAllText(file));
-            Resources.Add("Localization/" + localization.name, localization);
+            Resources.Add("Localization/" + lang, localization);
         }
 
         scene = new GameObject("Scene");
