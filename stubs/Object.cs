@@ -22,9 +22,9 @@ namespace UnityEngine
         /// <summary>Clones the GameObject of original, its components and children.</summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var source = original as GameObject ?? ((Component)(Object)original).gameObject;
-            var clone = source.Clone(null, position);
-            return original is GameObject ? clone as T : (T)(object)clone.components[source.components.IndexOf((Component)(object)original)];
+            var component = original as Component;
+            var clone = (original as GameObject ?? component.gameObject).Clone(null, position);
+            return component ? (T)(Object)clone.components[component.gameObject.components.IndexOf(component)] : clone as T;
         }
 
         public static void Destroy(Object obj)
