@@ -51,20 +51,23 @@ namespace UnityEngine
         public static void Step()
         {
             var behaviours = GameObject.scene.SelectMany(go => go.components).OfType<MonoBehaviour>().ToList();
-            foreach (var step in new[] { "Start", "Update", "FixedUpdate", null })
+            void Each(Action<MonoBehaviour> action)
             {
                 foreach (var behaviour in behaviours)
                 {
-                    if (!behaviour || !behaviour.gameObject.activeInHierarchy) continue;
-                    if (step == null) behaviour.RunInvokes();
-                    else if (step != "Start") behaviour.Call(step);
-                    else if (!behaviour.started)
-                    {
-                        behaviour.started = true;
-                        behaviour.Call(step);
-                    }
+                    if (behaviour && behaviour.gameObject.activeInHierarchy) action(behaviour);
                 }
             }
+
+            Each(behaviour =>
+            {
+                if (behaviour.started) return;
+                behaviour.started = true;
+                behaviour.Call("Start");
+            });
+            Each(behaviour => behaviour.Call("Update"));
+            Each(behaviour => behaviour.Call("FixedUpdate"));
+            Each(behaviour => behaviour.RunInvokes());
             Time.frame++;
         }
 

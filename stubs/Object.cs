@@ -105,13 +105,13 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal bool awoken, started;
         private List<(string method, float due, float repeat)> invokes = new List<(string, float, float)>();
 
         internal void Call(string method, params object[] args)
         {
-            var key = (GetType(), method);
+            var key = (GetType(), method, args.Length);
             if (!methods.TryGetValue(key, out var info))
             {
                 methods[key] = info = GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
