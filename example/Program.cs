@@ -66,7 +66,6 @@ static class Program
         var healthSlider = New("HealthBar").AddComponent<Slider>();
         healthSlider.gameObject.AddComponent<StatBar>().slider = healthSlider;
         var statHolder = New("StatHolder");
-        statHolder.SetActive(false);
         var health = statHolder.AddComponent<StatData>();
         health.key = "health";
         health.current = 50;

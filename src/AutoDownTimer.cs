@@ -39,10 +39,10 @@ public class AutoDownTimer : MonoBehaviour
 
     public void Action()
     {
+        Stop();
+
         if (slider)
         {
-            // The slider and the image each get their own tween and completion callback, so with
-            // both set action fires twice.
             LeanTween.value(gameObject, (value) =>
             {
                 slider.value = (float)value;
@@ -57,7 +57,8 @@ public class AutoDownTimer : MonoBehaviour
             {
                 image.fillAmount = (float)value;
             }, 1f, 0f, time).setDelay(delay).setOnComplete(() => {
-                action.Invoke();
+                // With a slider too, the slider's tween invokes action.
+                if (!slider) action.Invoke();
             });
         }
         

@@ -27,17 +27,19 @@ public class BehaviourTests : SceneTest
         Assert.Equal(0.5, timer.image.fillAmount, 0.03);
         FrameLoop.Run(1.1f);
         Assert.Equal(0, timer.slider.value);
-        Assert.Equal(2, done);
+        Assert.Equal(1, done);
 
         timer.ResetTimer();
         Assert.Equal(1, timer.slider.value);
         Assert.Equal(1, timer.image.fillAmount);
         timer.Action();
         FrameLoop.Run(2);
+        timer.Action();
+        FrameLoop.Run(2);
         timer.Stop();
         FrameLoop.Run(2);
         Assert.Equal(0.5, timer.slider.value, 0.03);
-        Assert.Equal(2, done);
+        Assert.Equal(1, done);
     }
 
     [Fact]

@@ -7,10 +7,10 @@ using static GameCore.StatsSystem.StatData.ActionOnValue;
 
 public class StatsTests : SceneTest
 {
-    /// <summary>A stat on an inactive object, which the engine does not tick, with a bar.</summary>
+    /// <summary>A stat with a bar.</summary>
     private static StatData Stat(string key = "hp")
     {
-        var stat = Inactive().AddComponent<StatData>();
+        var stat = new GameObject().AddComponent<StatData>();
         stat.key = key;
         var slider = new GameObject().AddComponent<Slider>();
         stat.bar = slider.gameObject.AddComponent<StatBar>();
@@ -32,19 +32,22 @@ public class StatsTests : SceneTest
         Assert.Equal(100, slider.value);
 
         stat.regenType = StatData.RegenType.up;
-        stat.Update();
+        stat.UpdateStat();
         Assert.Equal(100, stat.current);
         stat.regenType = StatData.RegenType.down;
-        stat.Update();
+        stat.UpdateStat();
         Assert.Equal(99.94, stat.current, 0.001);
         stat.regenType = StatData.RegenType.condition;
         stat.regenCondition = true;
-        stat.Update();
+        stat.UpdateStat();
         Assert.Equal(100, stat.current, 0.001);
         stat.startCondition = false;
         stat.Init();
-        stat.Update();
+        stat.UpdateStat();
         Assert.Equal(99.94, stat.current, 0.001);
+        stat.bar = null;
+        stat.Init(true);
+        Assert.Equal(100, stat.current);
     }
 
     [Theory]

@@ -185,8 +185,11 @@ namespace GameCore.StatsSystem
             regenCondition = startCondition;
 
             // The bar takes ints, so fractions are truncated: 99.7 shows as 99.
-            bar.SetMax((int)max);
-            bar.SetCurrent((int)current);
+            if (bar)
+            {
+                bar.SetMax((int)max);
+                bar.SetCurrent((int)current);
+            }
 
             if (useActionsOnValue)
             {
@@ -218,7 +221,11 @@ namespace GameCore.StatsSystem
             }
         }
 
-        public void Update()
+        /// <summary>
+        /// StatsManager calls this each fixed step; it is not named Update, so the engine does not
+        /// tick the stat once more every frame.
+        /// </summary>
+        public void UpdateStat()
         {
             if (!use)
             {

@@ -58,7 +58,7 @@ namespace GameCore.StatsSystem
             {
                 for (int a = 0; a < stats.Count; a++)
                 {
-                    stats[a].Update();
+                    stats[a].UpdateStat();
                 }
             }
         }
