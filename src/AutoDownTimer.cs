@@ -45,7 +45,7 @@ public class AutoDownTimer : MonoBehaviour
         {
             LeanTween.value(gameObject, (value) =>
             {
-                slider.value = (float)value;
+                slider.value = value;
             }, 1f, 0f, time).setDelay(delay).setOnComplete(() => {
                 action.Invoke();
             });
@@ -55,7 +55,7 @@ public class AutoDownTimer : MonoBehaviour
         {
             LeanTween.value(gameObject, (value) =>
             {
-                image.fillAmount = (float)value;
+                image.fillAmount = value;
             }, 1f, 0f, time).setDelay(delay).setOnComplete(() => {
                 // With a slider too, the slider's tween invokes action.
                 if (!slider) action.Invoke();
