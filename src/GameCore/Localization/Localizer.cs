@@ -94,15 +94,14 @@ namespace GameCore.Localization
  
         public Sprite GetSprite(string key)
         {
-            var curLanguage = Language;
             // The path is Resources/Localization/<LangCode name>/<key>, e.g.
             // Localization/Russian/logo.
-            var rs = Resources.Load<Sprite>(rootPath + curLanguage + "/" + key);
-            if (rs == null)
+            var sprite = Resources.Load<Sprite>(rootPath + Language + "/" + key);
+            if (sprite == null)
             {
-                Debug.LogWarning("Sprite " + key + " not found in " + curLanguage + " language");
+                Debug.LogWarning("Sprite " + key + " not found in " + Language + " language");
             }
-            return rs;
+            return sprite;
         }
 
         private Dictionary<string, string> ReadFromTextAsset(string path, LangCode lang)
@@ -142,8 +141,7 @@ namespace GameCore.Localization
             }
             for (var i = 0; i < lines.Length; i++)
             {
-                var text = lines[i];
-                var keyAndText = text.Split('\t');
+                var keyAndText = lines[i].Split('\t');
 
                 // Each line is key TAB text. Lines without a tab are skipped, and columns after
                 // the second are ignored.
