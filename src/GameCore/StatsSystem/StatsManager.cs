@@ -167,20 +167,20 @@ namespace GameCore.StatsSystem
         {
             // Only the first separator character is used; an empty stored string gives a single
             // empty entry, which is skipped.
-            string[] s = PlayerPrefs.GetString(saveDataKey, string.Empty).Split(separator[0]);
+            string[] pairs = PlayerPrefs.GetString(saveDataKey, string.Empty).Split(separator[0]);
 
             Dictionary<string, float> savedStats  = new Dictionary<string, float>();
 
-            for (int a = 0; a < s.Length; a++)
+            for (int a = 0; a < pairs.Length; a++)
             {
-                if (s[a] != string.Empty)
+                if (pairs[a] != string.Empty)
                 {
-                    string[] s2 = s[a].Split('=');
+                    string[] pair = pairs[a].Split('=');
 
-                    if (s2.Length == 2)
+                    if (pair.Length == 2)
                     {
                         // A repeated key throws in Add; parsing uses the current culture.
-                        savedStats.Add(s2[0], float.Parse(s2[1]));
+                        savedStats.Add(pair[0], float.Parse(pair[1]));
                     }
                 }
             }
