@@ -19,8 +19,7 @@ public class RandomSound : MonoBehaviour
     }
 
     [EditorButton]
-    public
-     void Play(int id = -1)
+    public void Play(int id = -1)
     {
         // Passing -1 picks a random index; any other value is used as given and must be within
         // sounds.
